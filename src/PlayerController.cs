@@ -167,6 +167,14 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	public void onUpdateJoystick(Vector3 inputTouch) {
+		// The pad's vertical drag walks along x and its horizontal drag along z.
+		if (inputTouch != Vector3.zero &&
+		    this.mechStatus != GameController.MechStatus.hit &&
+		    this.mechStatus != GameController.MechStatus.die &&
+		    this.mechStatus != GameController.MechStatus.inative) {
+			direction = new Vector3(inputTouch.x, 0, inputTouch.y).normalized;
+			characterController.Move(direction * speed * Time.deltaTime);
+		}
 	} 
 
 	// Update is called once per frame
