@@ -67,7 +67,7 @@ public static class Host {
 			bool touch = phase != null && (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer);
 			Input.touches = touch ? new[] { new Touch { fingerId = 0, position = Input.mousePosition, phase = phase.Value } } : new Touch[0];
 			Engine.Frame(FRAME);
-			phase = phase == TouchPhase.Ended ? null : phase == null ? null : TouchPhase.Stationary;
+			phase = phase == null || phase == TouchPhase.Ended ? null : TouchPhase.Stationary;
 		}
 	}
 
