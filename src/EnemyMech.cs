@@ -246,7 +246,9 @@ public class EnemyMech : MonoBehaviour {
 		}else if(this.wayPointStep < 0 && this.waypointIndex == 0){
 			this.wayPointStep = 1;
 		}
-		this.waypointIndex += this.wayPointStep;
+		if(this.listOfWaypoints.Length > 1){
+			this.waypointIndex += this.wayPointStep;
+		}
 		
 		// Watchers advance the index but never get a new target, so they stay put.
 		if(this.enemyType != EnemyType.watcher){
@@ -401,8 +403,14 @@ public class EnemyMech : MonoBehaviour {
 	 */
 	private void recoverFromShock(){		
 		soundShock.Stop();
-		this.enemyAI.canMove 		= true;
-		mechStatus 					= previousMechStatus;
+		// Only a mech still frozen by the shock comes back; a hit or death since then stands.
+		if(mechStatus == GameController.MechStatus.inative){
+			this.enemyAI.canMove 		= true;
+			mechStatus 					= previousMechStatus;
+			if(mechStatus == GameController.MechStatus.hit){
+				this.resetHitMode();
+			}
+		}
 		lighting.stop();
 		currentAnimation.Play();
 		for(int i=0;i < this.listOfRedender.Length;i++){			
@@ -417,8 +425,12 @@ public class EnemyMech : MonoBehaviour {
 		soundShock.Play();
 		this.enemyAI.canMove	= false;
 		// Shock freezes the mech as inactive and restores the prior status after
-		// shockCooldownTime.
-		previousMechStatus		= mechStatus;
+		// shockCooldownTime; a hit's pending reset waits for the recovery, and a second shock
+		// keeps the status from before the first.
+		CancelInvoke("resetHitMode");
+		if(mechStatus != GameController.MechStatus.inative){
+			previousMechStatus		= mechStatus;
+		}
 		currentAnimation.Stop();		
 		mechStatus				= GameController.MechStatus.inative;		
 		for(int i=0;i < this.listOfRedender.Length;i++){			

@@ -19,6 +19,6 @@ public class Lifebar : MonoBehaviour {
 	}
 		
 	void Update(){
-		transform.rotation.eulerAngles.Set(90f,90f, 0);
+		transform.rotation = Quaternion.Euler(90f,90f, 0);
 	}
 }

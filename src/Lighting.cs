@@ -31,7 +31,7 @@ public class Lighting : MonoBehaviour {
 	 */
 	public void stop () {
 		lightingEnabled = false;
-		this.renderer.materials[0].mainTextureOffset += Vector2.zero;
+		this.renderer.materials[0].mainTextureOffset = Vector2.zero;
 	}
 	// Update is called once per frame
 	void Update () {		

@@ -18,6 +18,10 @@ public class Missile : MonoBehaviour {
 	public GameObject prefabDetonatorFX;
 	private Vector3 force;
 	private Vector3 relativeTorque;
+	/**
+	 * Set on the first contact, as the missile is destroyed only at the end of the frame
+	 */
+	private bool exploded;
 	
 	// Use this for initialization
 	void Start () {
@@ -50,6 +54,10 @@ public class Missile : MonoBehaviour {
 	}
 	
 	void OnTriggerEnter(Collider other) {		
+		if(this.exploded){
+			return;
+		}
+		this.exploded = true;
 		Instantiate(this.prefabDetonatorFX,this.transform.position, this.transform.rotation);
 		if(other.tag == "Player"){
 			GameController.sharedInstance().onHitPlayer ( other.gameObject , GameController.GunType.missile);

@@ -328,8 +328,14 @@ public class PlayerController : MonoBehaviour {
 
 		soundShock.Stop();
 
-		this.playerAI.canMove = true;
-		this.mechStatus = previousMechStatus;
+		// Only a mech still frozen by the shock comes back; a hit or death since then stands.
+		if (this.mechStatus == GameController.MechStatus.inative) {
+			this.playerAI.canMove = true;
+			this.mechStatus = previousMechStatus;
+			if (this.mechStatus == GameController.MechStatus.hit) {
+				resetHitMode();
+			}
+		}
 		lighting.stop();
 		characterAnimation.Play();
 
@@ -342,8 +348,12 @@ public class PlayerController : MonoBehaviour {
 		soundShock.Play();
 		this.playerAI.canMove = false;
 
-		// The status before the shock is saved so recoverFromShock can restore it.
-		previousMechStatus = this.mechStatus;
+		// The status before the shock is saved so recoverFromShock can restore it; a hit's pending
+		// reset waits for the recovery, and a second shock keeps the status from before the first.
+		CancelInvoke("resetHitMode");
+		if (this.mechStatus != GameController.MechStatus.inative) {
+			previousMechStatus = this.mechStatus;
+		}
 		characterAnimation.Stop();
 
 		this.mechStatus = GameController.MechStatus.inative;

@@ -15,6 +15,9 @@ public class Shocker : MonoBehaviour {
 	private Vector3 force;
     private Vector3 relativeTorque;
 
+	// Set on the first contact, as the shot is destroyed only at the end of the frame.
+	private bool exploded;
+
 	void Start() {
 		// The collider is enabled after 0.2 s so the shot does not hit the mech that fired it at
 		// spawn.
@@ -37,6 +40,11 @@ public class Shocker : MonoBehaviour {
 	}
 	
 	void OnTriggerEnter(Collider other) {
+
+		if (exploded) {
+			return;
+		}
+		exploded = true;
 
 		Instantiate(prefabDetonatorFX, transform.position, transform.rotation);
 

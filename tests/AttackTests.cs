@@ -105,4 +105,46 @@ public class AttackTests : Play {
 		game.onHitEnemy(walker.gameObject, missile);
 		Assert.Equal((0f, GameController.MechStatus.inative), (walker.life, walker.mechStatus));
 	}
+
+	[Fact]
+	public void aShotTouchingTwoCollidersAtOnceExplodesOnce() {
+		load("Match01");
+		foreach (GameObject prefab in new[] { player.prefabShotMissile, player.prefabShotShocker }) {
+			GameObject shot = (GameObject)Object.Instantiate(prefab, new Vector3(12, 0.1f, -6), Quaternion.identity);
+			((dynamic)shot.GetComponent<MonoBehaviour>()).speed = 0f;
+			shot.collider.enabled = true;
+			run("wait 0.04");
+			Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), o => o.name == "Explosion");
+			Object.Destroy(GameObject.Find("Explosion"));
+			run("wait 0.02");
+		}
+	}
+
+	[Fact]
+	public void aSecondShockOrAShockInTheHitWindowStillEndsAndADeathDuringAShockStands() {
+		load("Match01");
+		EnemyMech walker = enemy("Walker");
+		void hit(GameController.GunType gun) {
+			game.onHitEnemy(walker.gameObject, gun);
+			game.onHitPlayer(player.gameObject, gun);
+		}
+		(GameController.MechStatus, GameController.MechStatus, bool) now() => (walker.mechStatus, player.mechStatus, player.playerAI.canMove);
+		GameController.GunType shocker = GameController.GunType.shocker;
+		hit(shocker);
+		run("wait 0.5");
+		hit(shocker);
+		run("wait 1.1");
+		Assert.Equal((GameController.MechStatus.walk, GameController.MechStatus.idle, true), now());
+		hit(missile);
+		run("wait 0.2");
+		hit(shocker);
+		run("wait 0.4");
+		Assert.Equal((GameController.MechStatus.inative, GameController.MechStatus.inative, false), now());
+		run("wait 0.7");
+		Assert.Equal((GameController.MechStatus.walk, GameController.MechStatus.idle, true), now());
+		hit(shocker);
+		for (int i = 0; i < 4; i++) hit(missile);
+		run("wait 1.3");
+		Assert.Equal((GameController.MechStatus.die, GameController.MechStatus.die, false), now());
+	}
 }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -58,5 +60,20 @@ public class EnemyTests : Play {
 		run("wait 1");
 		Assert.Equal(GameController.MechStatus.idle, walker.mechStatus);
 		Assert.Equal(start, walker.transform.position);
+	}
+
+	[Fact]
+	public void aWalkerWithASingleWaypointStaysOnItWithoutAnError() {
+		load("Match01");
+		Host.load("Match01"); // again, to change the path before the walker's Start
+		Transform path = GameObject.Find("WaypointsWalker").transform;
+		path.GetChild(2).parent = null;
+		path.GetChild(1).parent = null;
+		StringWriter errors = new StringWriter();
+		TextWriter standardError = Console.Error;
+		Console.SetError(errors);
+		run("wait 1");
+		Console.SetError(standardError);
+		Assert.Equal("", errors.ToString());
 	}
 }
