@@ -12,9 +12,9 @@ public class Lifebar : MonoBehaviour {
 	public void update(float currentLife, float maxLife){
 		// Bar height is proportional to life, e.g. initial 2 at 40 of 100 life gives 0.8; below
 		// zero life it goes negative.
-		float lifeDiff = initialYScale * currentLife / maxLife;		
+		float lifeYScale = initialYScale * currentLife / maxLife;		
 		lifebarBlue.transform.localScale = new Vector3(lifebarBlue.transform.localScale.x,
-														lifeDiff,
+														lifeYScale,
 														lifebarBlue.transform.localScale.z);		
 	}
 		
