@@ -63,9 +63,9 @@ public class GameController : MonoBehaviour {
 	public bool checkVictory(){
 		bool allAreDead = true;
 		for(int i=0;i<listOfEnemies.Length; i++){
-			EnemyMech enM = listOfEnemies[i].GetComponent<EnemyMech>();
+			EnemyMech enemyMech = listOfEnemies[i].GetComponent<EnemyMech>();
 			// Victory needs every enemy tagged at start to be at zero life or below.
-			if(enM.life > 0){
+			if(enemyMech.life > 0){
 				allAreDead = false;
 				break;
 			}
